@@ -9,10 +9,10 @@ public class DocumentsTests
     // A category that only this test's documents are filed in.
     private readonly int _category = new Random().Next(1, int.MaxValue - 1);
 
-    private DAL.FJScanDB.DocumentsRow Add(string name, DateTime date, int category = 0)
+    private DAL.FJScanDB.DocumentsRow Add(string name, DateTime date, int categoryOffset = 0)
     {
         name += Guid.NewGuid();
-        Assert.True(_documents.AddDocument(name, "pdf", (category + _category).ToString(), date));
+        Assert.True(_documents.AddDocument(name, "pdf", (_category + categoryOffset).ToString(), date));
         return _documents.GetData().Single(r => r.Name == name);
     }
 
