@@ -47,11 +47,9 @@ namespace BLL
             // Ordering by ID puts the -1 "all" row first, assuming real category IDs are not
             // negative. Callers therefore get rows in ID order, not the Name order set on the
             // view.
-            var o = from row in dt
-                    orderby row.ID
-                    select row;
-            
-            return o;
+            return from row in dt
+                   orderby row.ID
+                   select row;
         }
 
         [DataObjectMethod(DataObjectMethodType.Select, false)]
@@ -62,8 +60,7 @@ namespace BLL
         
         public virtual int UpdateAll(DAL.FJScanDB.CategoriesDataTable dataTable)
         {
-            int count = Adapter.Update(dataTable);
-            return count;
+            return Adapter.Update(dataTable);
         }
 
         //insert db row

@@ -59,8 +59,7 @@ namespace BLL
 
         public virtual int UpdateAll(DAL.FJScanDB.DocumentsDataTable dataTable)
         {
-            int count = Adapter.Update(dataTable);
-            return count;
+            return Adapter.Update(dataTable);
         }
 
         [DataObjectMethod(DataObjectMethodType.Insert, true)]
