@@ -69,10 +69,10 @@ namespace BLL
         {
 
             DAL.FJScanDB.CategoriesDataTable dt = new DAL.FJScanDB.CategoriesDataTable();
-            DAL.FJScanDB.CategoriesRow newProductRow = dt.NewCategoriesRow();
-            newProductRow.Name = name;
-            newProductRow.Path = path;
-            dt.AddCategoriesRow(newProductRow);
+            DAL.FJScanDB.CategoriesRow newCategoryRow = dt.NewCategoriesRow();
+            newCategoryRow.Name = name;
+            newCategoryRow.Path = path;
+            dt.AddCategoriesRow(newCategoryRow);
             // Only the new row is sent, so a count of 1 means the insert succeeded.
             int count = Adapter.Update(dt);
             return count == 1;

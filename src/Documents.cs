@@ -67,13 +67,13 @@ namespace BLL
         {
 
             DAL.FJScanDB.DocumentsDataTable dt = new DAL.FJScanDB.DocumentsDataTable();
-            DAL.FJScanDB.DocumentsRow newProductRow = dt.NewDocumentsRow();
-            newProductRow.Name = name;
-            newProductRow.Suffix = sufix;
+            DAL.FJScanDB.DocumentsRow newDocumentRow = dt.NewDocumentsRow();
+            newDocumentRow.Name = name;
+            newDocumentRow.Suffix = sufix;
             // Throws FormatException if categoryID is not an integer string; null becomes 0.
-            newProductRow.CategoryID = Convert.ToInt32( categoryID );
-            newProductRow.DateCreated = date;
-            dt.AddDocumentsRow(newProductRow);
+            newDocumentRow.CategoryID = Convert.ToInt32( categoryID );
+            newDocumentRow.DateCreated = date;
+            dt.AddDocumentsRow(newDocumentRow);
             // Update sends only the single added row, so success means exactly one row was
             // affected.
             int count = Adapter.Update(dt);
